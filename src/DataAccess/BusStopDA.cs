@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Data.SqlClient;
+using System.Configuration;
 using System.Data;
 
 namespace BusMapProject.BUS.DataAccess
@@ -14,10 +15,10 @@ namespace BusMapProject.BUS.DataAccess
     public class BusStopDA
     {
         /// <summary>
-        /// With Integrated Security, SQL Server sees the Windows account the web process runs
-        /// under. That account needs rights on the stored procedures.
+        /// The connection string named BUS_demo in the configuration (web.config for the site). The
+        /// login it names needs rights on the stored procedures.
         /// </summary>
-        private static String strConn = @"Data Source=dbhost.example\SQLEXPRESS;Initial Catalog=BUS_demo;Integrated Security=True";
+        private static String strConn = ConfigurationManager.ConnectionStrings["BUS_demo"].ConnectionString;
 
         /// <summary>
         /// Load All BusSTop
