@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Net;
 using System.Runtime.CompilerServices;
 using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataAccess;
@@ -11,7 +12,7 @@ namespace BusMapProject.Tests
 {
     /// <summary>
     /// The data jobs through DefaultU's [Ajax.AjaxMethod] methods, as the page's script calls them,
-    /// against db/BUS_demo.sql in the SQL Server stand-in.
+    /// against db/BUS_demo.sql in the SQL Server stand-in, and the page as ./run.sh serves it.
     /// </summary>
     public class BusMapTests
     {
@@ -108,6 +109,17 @@ namespace BusMapProject.Tests
             Assert.Single(tbBusStop.Rows);
             Assert.Equal("Cach Mang Thang Tam", tbBusStop.Rows[0]["BS_NAME"]);
             Assert.Equal(10.7817, tbBusStop.Rows[0]["BS_LAT"]);
+        }
+
+        [Fact]
+        public void PageServesTheMapWithItsScripts()
+        {
+            String html = new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString("http://127.0.0.1:8080/GUI/PCWebPackage/DefaultU.aspx");
+            Assert.Contains("var DefaultU = {", html);
+            Assert.Contains("LoadBusStopByBS_Begin_End: function(strBS_Begin, strBS_End)", html);
+            Assert.Contains("function initialize()", html);
+            foreach (String id in new[] { "mapDiv", "txtStart", "txtEnd", "pttdd" })
+                Assert.Contains("id=\"" + id + "\"", html);
         }
     }
 }
