@@ -49,6 +49,9 @@ stop() {
         [ -f $run/$name.pid ] && kill $(cat $run/$name.pid) 2>/dev/null || true
         rm -f $run/$name.pid
     done
+    for port in 1433 9000 8080; do
+        for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null || break; sleep 0.2; done
+    done
 }
 
 case "$1" in
