@@ -90,16 +90,11 @@ def parse_rpc(payload):
         param = payload[pos + 1:pos + 1 + 2 * length].decode('utf-16-le').lstrip('@')
         kind = payload[pos + 2 + 2 * length]  # after the name and status flags
         pos += 3 + 2 * length
-        if kind in (INTN, BITN, FLTN):
+        if kind in (INTN, BITN):
             length = payload[pos + 1]  # after the maximum length
             raw = payload[pos + 2:pos + 2 + length]
             pos += 2 + length
-            if not length:
-                params[param] = None
-            elif kind == FLTN:
-                params[param] = struct.unpack('<d', raw)[0] if length == 8 else struct.unpack('<f', raw)[0]
-            else:
-                params[param] = int.from_bytes(raw, 'little', signed=True)
+            params[param] = int.from_bytes(raw, 'little', signed=True) if length else None
         elif kind == NVARCHAR:
             length = struct.unpack_from('<H', payload, pos + 7)[0]  # after maximum length and collation
             pos += 9
@@ -136,7 +131,7 @@ def result_reply(columns, rows):
 
 class Handler(socketserver.StreamRequestHandler):
     def read_message(self):
-        kind, payload = None, b''
+        payload = b''
         while True:
             header = self.rfile.read(8)
             if len(header) < 8:
