@@ -1,8 +1,11 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Runtime.CompilerServices;
+using System.Web;
+using System.Web.SessionState;
 using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataAccess;
 using BusMapProject.BUS.GUI.PCWebPackage;
@@ -14,15 +17,38 @@ namespace BusMapProject.Tests
     /// The data jobs through DefaultU's [Ajax.AjaxMethod] methods, as the page's script calls them,
     /// against db/BUS_demo.sql in the SQL Server stand-in, and the page as ./run.sh serves it.
     /// </summary>
-    public class BusMapTests
+    public class BusMapTests : IDisposable
     {
-        private readonly DefaultU page = new DefaultU();
+        private static readonly DefaultU page;
 
         static BusMapTests()
         {
             // Under the test host, the first Page hands ConfigurationManager over to System.Web,
             // which does not read App.config: BusStopDA takes its connection string before that.
             RuntimeHelpers.RunClassConstructor(typeof(BusStopDA).TypeHandle);
+            // Nor does a Page made once a request context has been set.
+            page = new DefaultU();
+        }
+
+        public BusMapTests()
+        {
+            HttpContext.Current = NewUser();
+        }
+
+        public void Dispose()
+        {
+            HttpContext.Current = null;
+        }
+
+        /// <summary>
+        /// A request of a user of its own: a session in which the loads keep their results.
+        /// </summary>
+        private static HttpContext NewUser()
+        {
+            HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("user",
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            return context;
         }
 
         [Fact]
@@ -38,6 +64,14 @@ namespace BusMapProject.Tests
             page.LoadBusStopDetailByName("");
             Assert.Equal(0, page.LoadBusStopByBS_Begin_End_Index());
             Assert.Empty(page.LoadBusStopByBS_Begin_End_ID());
+
+            // Another user's route, loaded between this user's search and its getters, leaves them alone.
+            HttpContext user = HttpContext.Current;
+            page.LoadBusStopDetailByName("nguyen");
+            HttpContext.Current = NewUser();
+            page.LoadBusStopByBS_Begin_End("Q1T030", "Q1T047");
+            HttpContext.Current = user;
+            Assert.Equal(new[] { "Q3T015", "Q1T036", "Q1T050" }, page.LoadBusStopByBS_Begin_End_ID().Cast<String>());
         }
 
         [Fact]
@@ -76,6 +110,13 @@ namespace BusMapProject.Tests
             Assert.Equal(4, page.loadPoint_Index());
             Assert.Equal(new[] { 10.7762, 10.7817, 10.7850, 10.7880 }, page.loadPoint_CoorX().Cast<double>());
             Assert.Equal(new[] { 106.6885, 106.6840, 106.6860, 106.6885 }, page.loadPoint_CoorY().Cast<double>());
+
+            // Another user's path, looked up between this user's lookup and its getters, leaves them alone.
+            HttpContext user = HttpContext.Current;
+            HttpContext.Current = NewUser();
+            page.LoadBusPathByBusStop("Q1T030", "Q1T047");
+            HttpContext.Current = user;
+            Assert.Equal(4, page.loadPoint_Index());
         }
 
         [Fact]
@@ -114,6 +155,7 @@ namespace BusMapProject.Tests
         [Fact]
         public void PageServesTheMapWithItsScripts()
         {
+            HttpContext.Current = null; // the site's client is outside any request, and web requests read no settings in one
             String html = new WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString("http://127.0.0.1:8080/GUI/PCWebPackage/DefaultU.aspx");
             Assert.Contains("var DefaultU = {", html);
             Assert.Contains("LoadBusStopByBS_Begin_End: function(strBS_Begin, strBS_End)", html);

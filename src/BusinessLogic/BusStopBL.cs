@@ -7,31 +7,36 @@ using BusMapProject.BUS.DataAccess;
 namespace BusMapProject.BUS.BusinessLogic
 {
     /// <summary>
-    /// Loads bus stops through BusStopDA into static lists that DefaultU's getters read: X holds
-    /// latitude and Y longitude. Each load refills its lists, emptying them when the DA returns null,
-    /// and returns the DA's table with the DA's message in strMessageLog.
+    /// Loads bus stops through BusStopDA into lists that DefaultU's getters read: X holds latitude
+    /// and Y longitude. The lists are the current user's, kept in the session, so one user's load
+    /// does not change what another reads. Each load refills its lists, emptying them when the DA
+    /// returns null, and returns the DA's table with the DA's message in strMessageLog.
     /// </summary>
     public class BusStopBL
     {
-        public static List<double> arrAllBusStopCoorX = new List<double>();
-        public static List<double> arrAllBusStopCoorY = new List<double>();
-        public static int iAllBusStopIndex = 0;
+        public static List<double> arrAllBusStopCoorX { get { return UserState<List<double>>("arrAllBusStopCoorX"); } }
+        public static List<double> arrAllBusStopCoorY { get { return UserState<List<double>>("arrAllBusStopCoorY"); } }
+        public static int iAllBusStopIndex { get { return arrAllBusStopCoorX.Count; } }
 
-        public static List<double> arrBusStopByRouteCoorX = new List<double>();
-        public static List<double> arrBusStopByRouteCoorY = new List<double>();
-        public static List<String> arrBusStopByRouteName = new List<String>();
-        public static List<String> arrBusStopByRouteID = new List<String>();
-        public static int iBusStopByRouteIndex = 0;
+        public static List<double> arrBusStopByRouteCoorX { get { return UserState<List<double>>("arrBusStopByRouteCoorX"); } }
+        public static List<double> arrBusStopByRouteCoorY { get { return UserState<List<double>>("arrBusStopByRouteCoorY"); } }
+        public static List<String> arrBusStopByRouteName { get { return UserState<List<String>>("arrBusStopByRouteName"); } }
+        public static List<String> arrBusStopByRouteID { get { return UserState<List<String>>("arrBusStopByRouteID"); } }
+        public static int iBusStopByRouteIndex { get { return arrBusStopByRouteCoorX.Count; } }
 
         /// <summary>
-        /// The route description, as HTML, of the last LoadBusStopByBusStopBegin_EndBL call.
+        /// The route description, as HTML, of the user's last LoadBusStopByBusStopBegin_EndBL call.
         /// </summary>
-        public static String strThongTinDuongDi = "";
+        public static String strThongTinDuongDi
+        {
+            get { return (String)HttpContext.Current.Session["strThongTinDuongDi"] ?? ""; }
+            set { HttpContext.Current.Session["strThongTinDuongDi"] = value; }
+        }
 
         public static DataTable LoadAllBusStopBL(ref String strMessageLog)
         {
             DataTable tbBusStop = BusStopDA.LoadAllBusStopDA(ref strMessageLog);
-            iAllBusStopIndex = FillCoor(tbBusStop, arrAllBusStopCoorX, arrAllBusStopCoorY);
+            FillCoor(tbBusStop, arrAllBusStopCoorX, arrAllBusStopCoorY);
             return tbBusStop;
         }
 
@@ -67,7 +72,7 @@ namespace BusMapProject.BUS.BusinessLogic
 
         private static void FillBusStopByRoute(DataTable tbBusStop)
         {
-            iBusStopByRouteIndex = FillCoor(tbBusStop, arrBusStopByRouteCoorX, arrBusStopByRouteCoorY);
+            FillCoor(tbBusStop, arrBusStopByRouteCoorX, arrBusStopByRouteCoorY);
             arrBusStopByRouteName.Clear();
             arrBusStopByRouteID.Clear();
             if (tbBusStop == null)
@@ -93,6 +98,16 @@ namespace BusMapProject.BUS.BusinessLogic
                     arrCoorY.Add(Convert.ToDouble(row["BS_LNG"]));
                 }
             return arrCoorX.Count;
+        }
+
+        /// <summary>
+        /// The current user's object stored in the session under strKey, made on first use.
+        /// </summary>
+        internal static T UserState<T>(String strKey) where T : new()
+        {
+            if (HttpContext.Current.Session[strKey] == null)
+                HttpContext.Current.Session[strKey] = new T();
+            return (T)HttpContext.Current.Session[strKey];
         }
     }
 }

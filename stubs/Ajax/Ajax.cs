@@ -49,9 +49,10 @@ namespace Ajax
 
     /// <summary>
     /// Makes an instance of the type named in the query, calls the named method when it is marked
-    /// [AjaxMethod] with the posted JSON arguments, and writes the result as JSON.
+    /// [AjaxMethod] with the posted JSON arguments, and writes the result as JSON. The methods have
+    /// the caller's session.
     /// </summary>
-    public class AjaxHandler : IHttpHandler
+    public class AjaxHandler : IHttpHandler, System.Web.SessionState.IRequiresSessionState
     {
         public bool IsReusable
         {

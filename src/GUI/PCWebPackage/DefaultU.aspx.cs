@@ -31,8 +31,8 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
 
         /// <summary>
         /// The getters below return static members of BusStopBL, not values computed here. Those
-        /// members are shared by every request in the application. Each getter returns whatever the
-        /// most recent BusStopBL load left in them, so the script calls the matching Load method
+        /// members are kept in the user's session. Each getter returns whatever the user's most
+        /// recent BusStopBL load left in them, so the script calls the matching Load method
         /// first and reads the getters right after it.
         /// </summary>
         [Ajax.AjaxMethod]
@@ -388,7 +388,7 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
                             
                         }
                         else if(type==0){//default
-                            infoWindow.close();
+                            if (infoWindow != null) infoWindow.close();
                             //addMarker(_map,event.latLng.lat(),event.latLng.lng(),'Test','Hello World');
                         }
                     });
