@@ -85,9 +85,9 @@ namespace BusMapProject.BUS.BusinessLogic
         }
 
         /// <summary>
-        /// Refills the two lists with the rows' latitudes and longitudes and returns their count.
+        /// Refills the two lists with the rows' latitudes and longitudes.
         /// </summary>
-        internal static int FillCoor(DataTable tbBusStop, List<double> arrCoorX, List<double> arrCoorY)
+        internal static void FillCoor(DataTable tbBusStop, List<double> arrCoorX, List<double> arrCoorY)
         {
             arrCoorX.Clear();
             arrCoorY.Clear();
@@ -97,7 +97,6 @@ namespace BusMapProject.BUS.BusinessLogic
                     arrCoorX.Add(Convert.ToDouble(row["BS_LAT"]));
                     arrCoorY.Add(Convert.ToDouble(row["BS_LNG"]));
                 }
-            return arrCoorX.Count;
         }
 
         /// <summary>
