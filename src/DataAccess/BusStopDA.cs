@@ -131,12 +131,12 @@ namespace BusMapProject.BUS.DataAccess
 
             return tbBusStop;
         }
-       public static DataTable ViewBusStopDetailByNameDA(ref String strMessageLog, String strBusStopID)
+       public static DataTable ViewBusStopDetailByNameDA(ref String strMessageLog, String strBusStopName)
        {
            DataTable tbBusStop = new DataTable();
            SqlConnection sqlConn = new SqlConnection(strConn);
            SqlCommand sqlCommand = new SqlCommand("SP_VIEWBUSSTOPDETAILBYNAME");
-           sqlCommand.Parameters.Add(new SqlParameter("@BS_NAME", SqlDbType.NVarChar, 100)).Value = strBusStopID;
+           sqlCommand.Parameters.Add(new SqlParameter("@BS_NAME", SqlDbType.NVarChar, 100)).Value = strBusStopName;
            sqlCommand.Connection = sqlConn;
            sqlCommand.CommandType = CommandType.StoredProcedure;
 
