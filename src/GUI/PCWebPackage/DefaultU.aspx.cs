@@ -21,10 +21,9 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
             // breaks those script calls. The script calls them without callbacks and reads each
             // result from .value.
             Ajax.Utility.RegisterTypeForAjax(typeof(BusMapProject.BUS.GUI.PCWebPackage.DefaultU));
-            DataTable showBus_begin_end; 
-            DataTable dtb = BusStopBL.LoadAllBusStopBL(ref strBusStopMessageLog);
+            BusStopBL.LoadAllBusStopBL(ref strBusStopMessageLog);
           
-            showBus_begin_end = BusStopBL.LoadBusStopByBusStopBegin_EndBL(ref strBusStopMessageLog, "Q1T030", "Q1T047");
+            BusStopBL.LoadBusStopByBusStopBegin_EndBL(ref strBusStopMessageLog, "Q1T030", "Q1T047");
             
             JScriptExec();
         }
@@ -109,7 +108,7 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
         public String LoadBusStopByBS_Begin_End(String strBS_Begin, String strBS_End)
         {
             string StrLog = "";
-            DataTable dtb = BusStopBL.LoadBusStopByBusStopBegin_EndBL(ref StrLog,strBS_Begin,strBS_End); 
+            BusStopBL.LoadBusStopByBusStopBegin_EndBL(ref StrLog,strBS_Begin,strBS_End); 
             return BusStopBL.strThongTinDuongDi;
         }
         /// <summary>
@@ -121,7 +120,7 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
         public void LoadBusStopDetailByName(String strBS)
         {
             string StrLog = "";
-            DataTable tbBusStop = BusStopBL.ViewBusStopDetailByNameBL(ref StrLog, strBS);
+            BusStopBL.ViewBusStopDetailByNameBL(ref StrLog, strBS);
         }
 
         /// <summary>
@@ -152,7 +151,7 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
         public void LoadBusPathByBusStop(String strBS_Begin, String strBS_End)
         {
             string StrLog = "";
-            DataTable tbBusStop = FindBusPathBL.ViewBusPathByBusStopBL(ref StrLog, strBS_Begin, strBS_End);
+            FindBusPathBL.ViewBusPathByBusStopBL(ref StrLog, strBS_Begin, strBS_End);
         }
 
         /// <summary>
