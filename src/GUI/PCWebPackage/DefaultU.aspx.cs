@@ -354,7 +354,7 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
                 function initialize() {
                     //Create a Map
                     var myOptions = {
-                        zoom: 13,
+                        zoom: startZoom,
                         center: new google.maps.LatLng(centerLatitude, centerLongitude),
                         mapTypeId: google.maps.MapTypeId.ROADMAP,
                         streetViewControl: false,
